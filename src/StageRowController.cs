@@ -7,6 +7,7 @@ public class StageRowController : MonoBehaviour {
 	public string labelName = "Label";
 	// Use this for initialization
 	void Start () {	
+		initialize(GameObject.Find("StageData").GetComponent<StageDataContainer>());
 	}
 	
 	// Update is called once per frame

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class TitanControl : MonoBehaviour {
+	public float jump;
+	public float velocity;
+	public float retarget;
+}
