@@ -1,6 +1,5 @@
 // The start: lays out the game's scenes in code, the way their scene files would, and plays the player's
 // part. Arguments: [stage] [cleared] [touch].
-using System;
 using System.Linq;
 using UnityEngine;
 using static System.Console;
