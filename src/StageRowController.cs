@@ -35,8 +35,7 @@ public class StageRowController : MonoBehaviour {
 	/// <summary>
 	/// Creates one row of four buttons numbered baseNum+1 to baseNum+4.
 	/// </summary>
-	public void initialize(StageDataContainer StageData){
-		StageDataContainer stageData = GameObject.Find("StageData").GetComponent<StageDataContainer>();
+	public void initialize(StageDataContainer stageData){
 		GameObject[] stageArray=new GameObject[4];
 
 		for(int i=1;i<5;i++){
