@@ -53,9 +53,8 @@ public class StageRowController : MonoBehaviour {
 			UILabel lb = label.GetComponent<UILabel>();
 			lb.text = (baseNum+i).ToString();
 			
-			StageBtnClickListener lock1 = stageBtn.GetComponent<StageBtnClickListener>();
-			int num = baseNum+i;
-			lock1.stageNum = num;
+			StageBtnClickListener clickListener = stageBtn.GetComponent<StageBtnClickListener>();
+			clickListener.stageNum = baseNum+i;
 		}
 		if(stageData.ClearedMax() >= 0){
 			updateStatus(stageArray,baseNum,stageData.ClearedMax()+1);
