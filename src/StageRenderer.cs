@@ -56,9 +56,9 @@ public class StageRenderer : MonoBehaviour {
 	// Use this for initialization
 	void Start () {	
 		// Used below for the stage file name, max score, high score and the analytics screen name.
-		StageDataContainer StageData = GameObject.Find("StageData").GetComponent<StageDataContainer>();
+		StageDataContainer stageDataContainer = GameObject.Find("StageData").GetComponent<StageDataContainer>();
 
-		string str = read(StageData.Current());
+		string str = read(stageDataContainer.Current());
 		Debug.Log("StageJSON:"+str);
 		Debug.Log("CurrentGravity: "+Physics.gravity.ToString());
 		// The root fields give the floor's position and scale. Every array must be present in the
@@ -110,7 +110,7 @@ public class StageRenderer : MonoBehaviour {
 		PlayerControl playerctrl = playerObj.GetComponent<PlayerControl>();
 
 		// The best possible score equals the number of stars in the layout.
-		StageData.SetMaxScore(stageData.stars.Length);
+		stageDataContainer.SetMaxScore(stageData.stars.Length);
 
 		//ゴールの配置
 		GameObject goal = Instantiate(goalPrefab) as GameObject;
@@ -152,10 +152,10 @@ public class StageRenderer : MonoBehaviour {
 
 		}
 
-		StageData.loadHighestScoreAsync();
+		stageDataContainer.loadHighestScoreAsync();
 
 		if(GoogleAnalytics.instance){
-			GoogleAnalytics.instance.LogScreen("GameScreen:"+StageData.CurrentNum().ToString());
+			GoogleAnalytics.instance.LogScreen("GameScreen:"+stageDataContainer.CurrentNum().ToString());
 		}
 		
 	}
