@@ -66,15 +66,15 @@ public class StageRenderer : MonoBehaviour {
 		StageData stageData = JsonMapper.ToObject<StageData>(str); 
 
 		// 地形を生成する
-		GameObject pb = Instantiate(floorPrefab) as GameObject;
-		Debug.Log("Floor lossyScale:"+pb.transform.lossyScale);
-		pb.transform.localScale = new Vector3(stageData.scaleX,stageData.scaleY,stageData.scaleZ);
-		pb.transform.position = new Vector3(stageData.x,stageData.y,stageData.z);
+		GameObject floorObj = Instantiate(floorPrefab) as GameObject;
+		Debug.Log("Floor lossyScale:"+floorObj.transform.lossyScale);
+		floorObj.transform.localScale = new Vector3(stageData.scaleX,stageData.scaleY,stageData.scaleZ);
+		floorObj.transform.position = new Vector3(stageData.x,stageData.y,stageData.z);
 
-		GameObject ll = pb.transform.FindChild("map2").gameObject;
+		GameObject floorMap = floorObj.transform.FindChild("map2").gameObject;
 		// Tiles the floor texture once per unit of scale, so a wider floor repeats the texture
 		// instead of stretching it.
-		ll.renderer.material.mainTextureScale = new Vector2(stageData.scaleX,stageData.scaleY);
+		floorMap.renderer.material.mainTextureScale = new Vector2(stageData.scaleX,stageData.scaleY);
 
 		// -1 means "not set yet". It takes the top edge of the first building whose top is at or
 		// above zero, e.g. y=2, scaleY=4 gives 4. With no such building the player spawns at y=-1.
